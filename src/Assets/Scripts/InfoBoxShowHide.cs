@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class InfoBoxShowHide : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    public void ShowInfoBox()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void HideInfoBox()
+    {
+        gameObject.SetActive(false);
+    }
+}
