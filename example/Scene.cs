@@ -230,7 +230,7 @@ namespace Example
             }
             else if (controls.TryGetValue(string.Join(" ", words), out var target))
             {
-                bool reachable = target.control == null || target.control.activeInHierarchy && target.control.GetComponent<Button>().interactable;
+                bool reachable = target.control == null || target.control.activeInHierarchy && target.control.GetComponent<Button>()?.interactable != false;
                 if (reachable && !blocker.activeSelf) target.click();
                 Player.Frame(FrameStep);
             }
