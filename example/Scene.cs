@@ -19,8 +19,8 @@ namespace Example
         // Per language: fill, empty, automatic, slow motion, change fluid, teach.
         static readonly string[][] Labels =
         {
-            new[] { "FILL TANK", "EMPTY TANK", "AUTOMATIC", "SLOW MOTION", "CHANGE FLUID" },
-            new[] { "TANK FÜLLEN", "TANK LEEREN", "AUTOMATIK", "ZEITLUPE", "FLUID WECHSELN" },
+            new[] { "FILL TANK", "EMPTY TANK", "AUTOMATIC", "SLOW MOTION", "CHANGE FLUID", "TEACH" },
+            new[] { "TANK FÜLLEN", "TANK LEEREN", "AUTOMATIK", "ZEITLUPE", "FLUID WECHSELN", "EINLERNEN" },
         };
 
         readonly Dictionary<string, (GameObject control, Action click)> controls = new Dictionary<string, (GameObject, Action)>();
@@ -74,8 +74,7 @@ namespace Example
             automatic = Control(canvas, "ButtonAutomatic", 1800, 700, 2);
             slowMotion = Control(canvas, "ButtonSlowMotion", 1800, 600, 3);
             changeFluid = Control(canvas, "ButtonChangeFluid", 1800, 500, 4);
-            var teach = Control(canvas, "ButtonTeach", 1500, 300);
-            Make(teach, "Text", true, typeof(Text)).GetComponent<Text>().text = "TEACH";
+            var teach = Control(canvas, "ButtonTeach", 1500, 300, 5);
             main.Fluid1 = fluid1;
             main.Fluid2 = fluid2;
             main.CD34_LEDS = ledsObject;

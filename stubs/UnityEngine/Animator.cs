@@ -49,18 +49,17 @@ namespace UnityEngine
         internal void Advance(float deltaTime)
         {
             if (current == null || ended) return;
-            var clip = current;
-            clipTime = Math.Min(clipTime + deltaTime * speed, clip.length);
-            foreach (var (field, from, to) in clip.curves)
+            clipTime = Math.Min(clipTime + deltaTime * speed, current.length);
+            foreach (var (field, from, to) in current.curves)
             {
                 foreach (var behaviour in gameObject.components)
                 {
-                    behaviour.GetType().GetField(field)?.SetValue(behaviour, Mathf.Lerp(from, to, clipTime / clip.length));
+                    behaviour.GetType().GetField(field)?.SetValue(behaviour, Mathf.Lerp(from, to, clipTime / current.length));
                 }
             }
-            if (clipTime < clip.length) return;
+            if (clipTime < current.length) return;
             ended = true;
-            gameObject.SendMessage(clip.endEvent);
+            gameObject.SendMessage(current.endEvent);
         }
     }
 }
