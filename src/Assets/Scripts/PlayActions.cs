@@ -32,9 +32,9 @@ public class PlayActions : MonoBehaviour
         FadeInOut.GetComponent<PlayActionFadeInOut>().Running = 1; DelayTimer++;
 
         //Calculate level of middle of tank
-        int ladder, TankHalfHeight;
-        if (MainScriptHolder.GetComponent<MainScript>().ActiveFluid == 0) { ladder = 563; TankHalfHeight = 348; }
-        else { ladder = 511; TankHalfHeight = 372; }
+        int TankFullHeight, TankHalfHeight;
+        if (MainScriptHolder.GetComponent<MainScript>().ActiveFluid == 0) { TankFullHeight = 563; TankHalfHeight = 348; }
+        else { TankFullHeight = 511; TankHalfHeight = 372; }
 
         //Switch case with moves hand around board and generates inputs on schematics (elements will then use the inputs)
         if (TutorialPageNumber == 3)
@@ -54,7 +54,7 @@ public class PlayActions : MonoBehaviour
                 DelayTimer = DelayTimer + 5f;
             }
             //Else (it is already On), if water level would prevent the automatic from stopping, press teach button anywait
-            else if (MainScriptHolder.GetComponent<MainScript>().FluidLevel < ladder)
+            else if (MainScriptHolder.GetComponent<MainScript>().FluidLevel < TankFullHeight)
             {
                 DelayTimer = DelayTimer + 5f;
             }
@@ -219,13 +219,13 @@ public class PlayActions : MonoBehaviour
     void FillOrEmptyTank(string WhatToDo)
     {
         //Calculate level of middle of tank
-        int ladder, TankHalfHeight;
-        if (MainScriptHolder.GetComponent<MainScript>().ActiveFluid == 0) { ladder = 563; TankHalfHeight = 348; }
-        else { ladder = 511; TankHalfHeight = 372; }
+        int TankFullHeight, TankHalfHeight;
+        if (MainScriptHolder.GetComponent<MainScript>().ActiveFluid == 0) { TankFullHeight = 563; TankHalfHeight = 348; }
+        else { TankFullHeight = 511; TankHalfHeight = 372; }
 
         //Do the selected action
 
-        if (WhatToDo == "Fill" && MainScriptHolder.GetComponent<MainScript>().FluidLevel < ladder)
+        if (WhatToDo == "Fill" && MainScriptHolder.GetComponent<MainScript>().FluidLevel < TankFullHeight)
         {
             if (MainScriptHolder.GetComponent<MainScript>().ActiveFluid == 0) { Fluid1.GetComponent<FluidLevel>().BtnFillOrEmptyTank.transform.GetChild(0).GetComponent<Text>().text = "FILL TANK"; Fluid1.GetComponent<FluidLevel>().BtnFillOrEmptyTank.SetActive(true); } else { Fluid2.GetComponent<FluidLevel2>().BtnFillOrEmptyTank.transform.GetChild(0).GetComponent<Text>().text = "FILL TANK"; Fluid2.GetComponent<FluidLevel2>().BtnFillOrEmptyTank.SetActive(true); }
             iTween.MoveTo(thisObject, iTween.Hash("x", AutomaticButton.transform.position.x, "y", AutomaticButton.transform.position.y + (AutomaticButton.transform.position.y - SlowButton.transform.position.y), "easeType", "easeInOutSine", "loopType", "none", "time", 1, "delay", 0));
