@@ -43,17 +43,17 @@ public class MorphTargets : MonoBehaviour
         {
             return;
         }
-        Vector3[] FinalVoxels = (Vector3[])StaticVertexState.Clone();
+        Vector3[] FinalVertices = (Vector3[])StaticVertexState.Clone();
         for (int i = 0; i < Morphs.Length; i++)
         {
-            Vector3[] Voxels = Morphs[i].MorphMesh.vertices;
-            for (int v = 0; v < FinalVoxels.Length; v++)
+            Vector3[] MorphVertices = Morphs[i].MorphMesh.vertices;
+            for (int v = 0; v < FinalVertices.Length; v++)
             {
-                Vector3 MorphDelta = Voxels[v] - StaticVertexState[v];
-                FinalVoxels[v] += MorphDelta * (Morphs[i].Value * Value);
+                Vector3 MorphDelta = MorphVertices[v] - StaticVertexState[v];
+                FinalVertices[v] += MorphDelta * (Morphs[i].Value * Value);
             }
         }
-        MBase.vertices = FinalVoxels;
+        MBase.vertices = FinalVertices;
         MBase.RecalculateNormals();
     }
 
